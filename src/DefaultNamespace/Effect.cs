@@ -1,0 +1,30 @@
+using System;
+
+namespace DefaultNamespace
+{
+    public enum EffectPolarity
+    {
+        Positive,
+        Negative,
+        Neutral
+    }
+    
+    /// <summary>
+    /// Serializable so effect lists can be edited inside card and event assets.
+    /// </summary>
+    [Serializable]
+    public class Effect
+    {
+        public EffectTarget Target;
+        public ActionType ActionType;
+        public EffectPolarity Polarity;
+        public float Magnitude;
+    }
+
+    public enum ActionType
+    {
+        Multiplier,
+        Additive,
+        Nullifier
+    }
+}
