@@ -14,7 +14,7 @@ public abstract class BaseVisualElement<T> : BaseVisualElement
     {
     }
 
-    public BaseVisualElement(string path) : base(path)
+    public BaseVisualElement(string basePath) : base(basePath)
     {
     }
 
@@ -50,23 +50,23 @@ public abstract class BaseVisualElement : VisualElement
     }
 
     /// <summary>
-    /// The template loads from Resources at "UI/{path}"; for example, "Card/CardElement" becomes
+    /// The template loads from Resources at "UI/{basePath}"; for example, "Card/CardElement" becomes
     /// "UI/Card/CardElement". A failure is only logged and container stays null, so later Q calls
     /// on it throw.
     /// </summary>
-    public BaseVisualElement(string path)
+    public BaseVisualElement(string basePath)
     {
         RegisterCallback<DetachFromPanelEvent>(OnDetachedFromPanel);
         try
         {
-            var template = Resources.Load<VisualTreeAsset>($"UI/{path}").Instantiate();
+            var template = Resources.Load<VisualTreeAsset>($"UI/{basePath}").Instantiate();
             container = template.Q("Container");
             Add(container);
         }
         catch (Exception e)
         {
             Debug.LogError(e.Message);
-            Debug.LogError($"Path was: {path}");
+            Debug.LogError($"Path was: {basePath}");
         }
     }
 

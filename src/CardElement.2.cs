@@ -38,23 +38,16 @@ public class CardInstance
     }
 }
 
-[UxmlElement]
 /// <summary>
-/// Visual element of a card which shows a title, description, and cost.
+/// Visual element of a card which shows a title, description, and cost. The constructor, Card,
+/// ActiveEffectCache, Rebind and UpdateSelectionState are in CardElement.cs.
 /// </summary>
 public partial class CardElement : BaseVisualElement<CardInstance>
 {
     private readonly Label _costLabel;
     private readonly Label _costSubtext;
     private readonly Button _funding;
-    private readonly VisualElement _icon;
     private readonly Label _text;
-    private readonly Label _title;
-    /// <summary>
-    /// Holds the handles EffectManager returned when the card was selected, so the same effects can
-    /// be removed later. It is cleared after removal.
-    /// </summary>
-    public readonly List<ActiveEffect> ActiveEffectCache = new();
     public readonly float CostFactor = 5.0f;
     private bool _expanded;
 
@@ -64,18 +57,6 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         Cancel
     }
 
-    public CardElement() : base("Card/CardElement")
-    {
-        _title = container.Q<Label>("Title");
-        _text = container.Q<Label>("Text");
-        _icon = container.Q<VisualElement>("Icon");
-        _costLabel = container.Q<Label>("CostLabel");
-        _costSubtext = container.Q<Label>("CostSubtext");
-        _funding = container.Q<Button>("Funding");
-    }
-
-    public CardInstance Card => item;
-
     public string ActionButtonText =>
         Card.SelectionState switch
         {
@@ -83,19 +64,6 @@ public partial class CardElement : BaseVisualElement<CardInstance>
             CardSelectionState.Discarded => "Cancel",
             _ => "Queue for play"
         };
-
-    protected override void Rebind()
-    {
-        _title.text = $"<b>{Card.data.Title}</b>";
-        _text.text = Card.data.Description;
-        _icon.style.backgroundImage = new StyleBackground(Card.data.Icon);
-        UpdateSelectionState();
-        _costLabel.text = toMoney(Card.data.Cost);
-        // Set here, but RenderCost hides it unless the card is Selected.
-        _costSubtext.text = toMoney(getDisplayCost());
-        RenderCost();
-        _funding.clicked += onFundingButtonClick;
-    }
 
     private void onFundingButtonClick()
     {
@@ -150,34 +118,4 @@ public partial class CardElement : BaseVisualElement<CardInstance>
             _ => throw new ArgumentOutOfRangeException(nameof(Card.FundedState))
         };
     }
-
-    public void UpdateSelectionState()
-    {
-        // Discarded cards are dimmed to half opacity.
-        container.style.opacity = Card.SelectionState switch
-        {
-            CardSelectionState.Discarded => 0.5f,
-            _ => 1
-        };
-        // Selected and Discarded share the "selected" class and hide the funding button. Other
-        // enum values throw.
-        switch (Card.SelectionState)
-        {
-            case CardSelectionState.Discarded:
-            case CardSelectionState.Selected:
-                container.AddToClassList("selected");
-                _funding.style.display = DisplayStyle.None;
-                break;
-            case CardSelectionState.Neutral:
-                container.RemoveFromClassList("selected");
-                _funding.style.display = DisplayStyle.Flex;
-                break;
-            default:
-                throw new ArgumentOutOfRangeException();
-        }
-
-        RenderCost();
-        Update();
-    }
-
 }

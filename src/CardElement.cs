@@ -18,6 +18,10 @@ public partial class CardElement : BaseVisualElement<CardInstance>
 
     public CardInstance Card => item;
 
+    /// <summary>
+    /// Holds the handles EffectManager returned when the card was selected, so the same effects can
+    /// be removed later. It is cleared after removal.
+    /// </summary>
     public List<ActiveEffect> ActiveEffectCache { get; set; } = new();
 
     public CardElement() : base(basePath: "Card/CardElement")
@@ -28,6 +32,10 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         effects = container.Q<VisualElement>("Effects");
         icon = container.Q<VisualElement>("Icon");
         fundCost = container.Q<Label>("FundCost");
+        _text = container.Q<Label>("Text");
+        _costLabel = container.Q<Label>("CostLabel");
+        _costSubtext = container.Q<Label>("CostSubtext");
+        _funding = container.Q<Button>("Funding");
     }
 
     protected override void Rebind()
@@ -35,9 +43,14 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         // Links the card back to this element, so code holding only the card can reach its view.
         item.el = this;
 
-        title.text = item.data.name;
+        title.text = $"<b>{Card.data.Title}</b>";
+        _text.text = Card.data.Description;
         icon.style.backgroundImage = new StyleBackground(item.data.Icon);
         fundCost.text = $"${item.data.FundingCost}m";
+        _costLabel.text = toMoney(Card.data.Cost);
+        // Set here, but RenderCost hides it unless the card is Selected.
+        _costSubtext.text = toMoney(getDisplayCost());
+        _funding.clicked += onFundingButtonClick;
 
         FormatEffects();
         UpdateSelectionState();
@@ -49,7 +62,8 @@ public partial class CardElement : BaseVisualElement<CardInstance>
     }
 
     /// <summary>
-    /// Selected cards rise 64 px and discarded ones sink 64 px; neutral cards sit at 0.
+    /// Selected cards rise 64 px and discarded ones sink 64 px; neutral cards sit at 0. Then the
+    /// opacity, the selected class, the funding button, the cost subtext and the funded look follow.
     /// </summary>
     public void UpdateSelectionState()
     {
@@ -64,6 +78,41 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         }
 
         container.style.top = new StyleLength(new Length(topOffset, LengthUnit.Pixel));
+
+        // Discarded cards are dimmed to half opacity.
+        container.style.opacity = Card.SelectionState switch
+        {
+            CardSelectionState.Discarded => 0.5f,
+            _ => 1
+        };
+        // Selected and Discarded share the "selected" class and hide the funding button. Other
+        // enum values throw.
+        switch (Card.SelectionState)
+        {
+            case CardSelectionState.Discarded:
+            case CardSelectionState.Selected:
+                container.AddToClassList("selected");
+                _funding.style.display = DisplayStyle.None;
+                break;
+            case CardSelectionState.Neutral:
+                container.RemoveFromClassList("selected");
+                _funding.style.display = DisplayStyle.Flex;
+                break;
+            default:
+                throw new System.ArgumentOutOfRangeException();
+        }
+
+        RenderCost();
+        Update();
+    }
+
+    /// <summary>
+    /// Refreshes the card's funded colour and the funds panel.
+    /// </summary>
+    public void Update()
+    {
+        UpdateFundedState();
+        HUDController.Instance.fundsEl.Update();
     }
 
     /// <summary>

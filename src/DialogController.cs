@@ -1,4 +1,3 @@
-using DefaultNamespace.Dialog;
 using UnityEngine.UIElements;
 
 [UxmlElement]

@@ -16,9 +16,11 @@ namespace DefaultNamespace
     public class Effect
     {
         public EffectTarget Target;
-        public ActionType ActionType;
+        public ActionType Operator;
         public EffectPolarity Polarity;
-        public float Magnitude;
+        public float Value;
+        public int LastsForTurns;
+        public int TriggersInTurns;
     }
 
     public enum ActionType

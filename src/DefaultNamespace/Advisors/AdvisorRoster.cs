@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using DefaultNamespace.Cards;
+using DefaultNamespace.Sound;
 using UnityEngine;
 
 namespace DefaultNamespace.Advisors
@@ -56,8 +59,24 @@ namespace DefaultNamespace.Advisors
             HUDController.Instance.advisorListEl.Update();
         }
 
+        /// <summary>
+        /// Each advisor brings one random card of its own type that the current infamy allows, with
+        /// its callout. An advisor with no such card brings nothing.
+        /// </summary>
         public void AddCardsFromAdvisors()
         {
+            var cards = new List<CardData>();
+            foreach (var advisor in advisors)
+            {
+                var available = Deck.Instance.allCards
+                    .Where(x => x.Type == advisor.Type && x.MinInfamyRequired <= ResourcesController.Instance.infamy)
+                    .ToList();
+                if (available.Count == 0) continue;
+                cards.Add(available.PickRandom());
+                SfxManager.Instance.PlayAdvisorCallout(advisor.Personality);
+            }
+
+            Deck.Instance.DrawCards(cards);
         }
     }
 }

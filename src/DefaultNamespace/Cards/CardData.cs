@@ -6,6 +6,9 @@ namespace DefaultNamespace.Cards
     public class CardData : ScriptableObject
     {
         public CardType Type;
+        public string Title;
+        public string Description;
+        public int Cost;
         public Texture2D Icon;
         /// <summary>
         /// Charged once per play by TurnExecutor. Kept cards pay a separate flat upkeep in Deck.
