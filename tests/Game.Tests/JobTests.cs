@@ -175,6 +175,8 @@ public class JobTests : GameTest
         Deal("Stadium Tour");
         Select(0);
         Resources.SetBubbleSize(GrowthType.NaturalDecay, 95, true);
+        // A full bubble wins even when the resistance fills up the same day.
+        Resources.SetResistance(19);
         EndDay();
         Assert.Equal(GameState.Win, State);
         Assert.True(Shown("Success"));

@@ -117,18 +117,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void AFullBubbleWinsEvenWhenTheResistanceIsFull()
-    {
-        Click("CloseButton");
-        Deal("Stadium Tour");
-        Select(0);
-        Resources.SetBubbleSize(GrowthType.NaturalDecay, 95, true);
-        Resources.SetResistance(19);
-        EndDay();
-        Assert.Equal(GameState.Win, State);
-    }
-
-    [Fact]
     public void TheQueueRevealsTheFrontmostHiddenCard()
     {
         Queue[1].Revealed = true;

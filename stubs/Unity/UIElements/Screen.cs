@@ -27,7 +27,7 @@ namespace UnityEngine.UIElements
             var text = (x.element as TextElement)?.text;
             var opacity = x.element.style.opacity.value;
             return $"{i + 1,3} {new string(' ', 2 * x.depth)}{x.element.name}"
-                   + (string.IsNullOrEmpty(text) ? "" : $" \"{text}\"")
+                   + (string.IsNullOrEmpty(text) ? "" : $" \"{text.ReplaceLineEndings(" ").Trim()}\"")
                    + string.Concat(x.element.GetClasses().Select(c => " ." + c))
                    + (opacity < 1 ? $" (opacity {opacity})" : "");
         }));
