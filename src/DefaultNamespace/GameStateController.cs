@@ -88,6 +88,7 @@ namespace DefaultNamespace
                     turnCount++;
                     SfxManager.Instance.PlaySfx(SfxBankType.DayStart);
                     hud.ToggleEndDayButton(false);
+                    hud.fundsEl.Update();
                     hud.overlayPaneController.SetActiveOverlay(OverlayType.MorningBriefing);
                     break;
                 case GameState.Brainstorming:
@@ -128,7 +129,6 @@ namespace DefaultNamespace
                         resources.UpdateInfamy(1);
                     }
                     EffectManager.Instance.EndDay();
-                    hud.fundsEl.Update();
                     if (resources.bubbleSize >= ResourcesController.MaxBubbleSize) SetState(GameState.Win);
                     else if (resources.resistance >= ResourcesController.MaxResistance) SetState(GameState.GameOver);
                     else NextState();

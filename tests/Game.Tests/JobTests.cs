@@ -215,6 +215,7 @@ public class JobTests : GameTest
         Assert.Empty(Hand);
         Assert.False(Shown("GameOver"));
         Assert.Equal("Day 1", Root.Q<Label>("Turn").text);
+        Assert.Equal("$5m", Root.Q<Label>("Current").text);
     }
 
     [Fact]
