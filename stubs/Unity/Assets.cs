@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Reads the Resources folder beside the binaries: .uxml gives a VisualTreeAsset, .txt a
-    /// TextAsset, .json the ScriptableObject type asked for. What is absent (all art) gives null.
+    /// TextAsset, .json the ScriptableObject type asked for, .png a Texture2D known by its name
+    /// alone. What is absent gives null.
     /// </summary>
     public static class Resources
     {
@@ -25,6 +26,7 @@ namespace UnityEngine
         private static string Extension(Type type) =>
             type == typeof(VisualTreeAsset) ? ".uxml"
             : type == typeof(TextAsset) ? ".txt"
+            : type == typeof(Texture2D) ? ".png"
             : typeof(ScriptableObject).IsAssignableFrom(type) ? ".json"
             : null;
 
@@ -44,8 +46,9 @@ namespace UnityEngine
 
         private static Object Read(Type type, string file)
         {
-            var text = File.ReadAllText(file);
-            var asset = type == typeof(VisualTreeAsset) ? new VisualTreeAsset(text)
+            var text = type == typeof(Texture2D) ? null : File.ReadAllText(file);
+            var asset = type == typeof(Texture2D) ? new Texture2D()
+                : type == typeof(VisualTreeAsset) ? new VisualTreeAsset(text)
                 : type == typeof(TextAsset) ? new TextAsset { text = text }
                 : (Object)JsonSerializer.Deserialize(text, type, json);
             asset.name = Path.GetFileNameWithoutExtension(file);

@@ -34,7 +34,10 @@ public class JobTests : GameTest
         Click("CloseButton");
         Assert.Equal(3, Cards.Count);
         Assert.Equal(3, Log.Count(x => x.EndsWith("Callout")));
-        Assert.Equal(new[] { true, false, false, false }, Queue.Select(x => x.Revealed));
+        var front = Queue[0].GetEffectTarget()?.ToString() ?? "DoNothing";
+        Assert.Equal(new[] { front, "Unknown", "Unknown", "Unknown" },
+            Root.Q("Queue").Query<OppositionActionElement>().ToList().Select(x => x.Q("Icon").style.backgroundImage.value.name));
+        Assert.Contains(front, Log);
         Assert.True(Shown("EndDayButton"));
         Assert.False(Shown("MorningBriefing"));
     }

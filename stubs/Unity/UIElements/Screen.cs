@@ -21,13 +21,18 @@ namespace UnityEngine.UIElements
             }
         }
 
-        /// <summary>One numbered line per shown element: its name, text, classes and an opacity under 1.</summary>
+        /// <summary>
+        /// One numbered line per shown element: its name, text, background image's name, classes and an
+        /// opacity under 1.
+        /// </summary>
         public static string Render(VisualElement root) => string.Join("\n", Shown(root).Select((x, i) =>
         {
             var text = (x.element as TextElement)?.text;
             var opacity = x.element.style.opacity.value;
+            var image = x.element.style.backgroundImage.value;
             return $"{i + 1,3} {new string(' ', 2 * x.depth)}{x.element.name}"
                    + (string.IsNullOrEmpty(text) ? "" : $" \"{text.ReplaceLineEndings(" ").Trim()}\"")
+                   + (image ? $" [{image.name}]" : "")
                    + string.Concat(x.element.GetClasses().Select(c => " ." + c))
                    + (opacity < 1 ? $" (opacity {opacity})" : "");
         }));
