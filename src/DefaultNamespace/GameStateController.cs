@@ -129,6 +129,7 @@ namespace DefaultNamespace
                         resources.UpdateInfamy(1);
                     }
                     EffectManager.Instance.EndDay();
+                    hud.fundsEl.Update();
                     if (resources.bubbleSize >= ResourcesController.MaxBubbleSize) SetState(GameState.Win);
                     else if (resources.resistance >= ResourcesController.MaxResistance) SetState(GameState.GameOver);
                     else NextState();

@@ -185,6 +185,7 @@ public class JobTests : GameTest
         Assert.True(Shown("Success"));
         Assert.False(Shown("Failure"));
         Assert.Equal("$3m", Root.Q<Label>("FinalFunds").text);
+        Assert.Equal(Root.Q<Label>("FinalFunds").text, Root.Q<Label>("Current").text);
         Assert.Contains("♪ gameWin", Log);
     }
 
