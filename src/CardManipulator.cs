@@ -119,13 +119,18 @@ public class CardManipulator : PointerManipulator
             // Right control button sets a card to be discarded
             if (e.button == (int)MouseButton.RightMouse) {
                 // The right button toggles Discarded. Any state other than Discarded, including
-                // Selected, becomes Discarded.
+                // Selected, becomes Discarded; a Selected card's effects are reverted first.
                 if (el.Card.SelectionState == CardSelectionState.Discarded)
                 {
                     el.Card.SelectionState = CardSelectionState.Neutral;
                 }
                 else
                 {
+                    foreach (var activeEffect in el.ActiveEffectCache)
+                    {
+                        EffectManager.Instance.RemoveEffect(activeEffect);
+                    }
+                    el.ActiveEffectCache.Clear();
                     el.Card.SelectionState = CardSelectionState.Discarded;
                 }
 

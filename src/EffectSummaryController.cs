@@ -17,6 +17,14 @@ public partial class EffectSummaryController : BaseVisualElement
         EffectManager.OnEffectSummaryUpdated -= UpdateEffectSummary;
     }
 
+    /// <summary>
+    /// The static event would keep a removed panel alive, so the handler leaves when it detaches.
+    /// </summary>
+    protected override void UnassignListeners()
+    {
+        EffectManager.OnEffectSummaryUpdated -= UpdateEffectSummary;
+    }
+
     private void UpdateEffectSummary(List<EffectSummary> effects)
     {
         // Each summary refreshes its show states before the elements bind to it.

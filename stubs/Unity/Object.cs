@@ -94,6 +94,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.Start(this, routine);
+        public void StopCoroutine(Coroutine routine) => routine.Stop();
     }
 
     public class ScriptableObject : Object

@@ -75,6 +75,7 @@ namespace UnityEngine
         private readonly MonoBehaviour owner;
         private readonly IEnumerator routine;
         private Func<bool> ready;
+        private bool stopped;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -84,8 +85,14 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (!owner) Runtime.coroutines.Remove(this);
+            if (!owner || stopped) Runtime.coroutines.Remove(this);
             else if (ready()) Advance();
+        }
+
+        internal void Stop()
+        {
+            stopped = true;
+            Runtime.coroutines.Remove(this);
         }
 
         internal void Advance()

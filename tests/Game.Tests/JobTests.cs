@@ -64,8 +64,10 @@ public class JobTests : GameTest
     {
         Click("CloseButton");
         Deal("Town Hall Rally", "Op-Ed Blitz");
+        Select(1);
         Discard(1);
         Assert.Equal(0.5f, Cards[1].container.style.opacity.value);
+        Assert.Empty(Summary);
         Discard(1);
         Assert.Equal(1f, Cards[1].container.style.opacity.value);
         Discard(1);
@@ -302,5 +304,13 @@ public class JobTests : GameTest
         Log.Clear();
         for (var i = 0; i < 61 / Time.deltaTime; i++) Runtime.Frame();
         Assert.Equal("♪ Intensity3Bank", Assert.Single(Log));
+
+        // A new intensity while the last fade is fading in.
+        Resources.SetInfamy(2);
+        for (var i = 0; i < 1.5f / Time.deltaTime; i++) Runtime.Frame();
+        Resources.SetInfamy(1);
+        for (var i = 0; i < 3 / Time.deltaTime; i++) Runtime.Frame();
+        Assert.Equal("Intensity1Bank", music.clip.name);
+        Assert.True(music.volume >= 1);
     }
 }

@@ -26,6 +26,8 @@ namespace DefaultNamespace.Sound
         /// </summary>
         private SoundIntensity _currentBank = SoundIntensity.Stop;
 
+        private Coroutine _fade;
+
         void Awake()
         {
             if (Instance == null)
@@ -75,23 +77,24 @@ namespace DefaultNamespace.Sound
 
         /// <summary>
         /// _currentBank changes before the fade starts, so Update and later calls see the new bank
-        /// at once.
+        /// at once. A fade still running is stopped, so only the newest fade sets the volume.
         /// </summary>
         public void SetBank(SoundIntensity intensity)
         {
             if (_currentBank == intensity) return;
             _currentBank = intensity;
-            StartCoroutine(FadeToNewBank(intensity));
+            if (_fade != null) StopCoroutine(_fade);
+            _fade = StartCoroutine(FadeToNewBank(intensity));
         }
 
         /// <summary>
         /// Volume changes by deltaTime each frame, so fading out takes about one second and fading
-        /// in about another. After the fade-out, the check reads _currentBank, so a SetBank(Stop)
-        /// made during the fade ends in silence.
+        /// in about another; with nothing playing, the new track starts at once. Stop ends in
+        /// silence.
         /// </summary>
         IEnumerator FadeToNewBank(SoundIntensity newIntensity)
         {
-            while (audioSource.volume > 0)
+            while (audioSource.isPlaying && audioSource.volume > 0)
             {
                 audioSource.volume -= Time.deltaTime / 1f;
                 yield return null;
@@ -99,7 +102,7 @@ namespace DefaultNamespace.Sound
             
             audioSource.Stop();
 
-            if (_currentBank == SoundIntensity.Stop)
+            if (newIntensity == SoundIntensity.Stop)
             {
                 yield break;
             }
