@@ -141,8 +141,8 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         yield return new WaitForSeconds(.3f);
         SfxManager.Instance.PlaySfx(SfxBankType.PlayCard);
         // The effect elements are collected before the loop and applied in their layout order.
-        var toHightlight = effects.Query<CardEffectElement>().ToList();
-        foreach (var effect in toHightlight)
+        var toHighlight = effects.Query<CardEffectElement>().ToList();
+        foreach (var effect in toHighlight)
         {
             effect.Highlight();
             yield return new WaitForSeconds(.7f);

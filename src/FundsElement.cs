@@ -50,11 +50,11 @@ public partial class FundsElement : BaseVisualElement
         // stay row-aligned.
         foreach (var (key, value) in costs)
         {
-            var valueLabel = new Label();
-            valueLabel.text = key;
-            valueLabel.style.fontSize = 24;
-            valueLabel.style.color = new StyleColor(Color.black);
-            _deltaLabels.Add(valueLabel);
+            var keyLabel = new Label();
+            keyLabel.text = key;
+            keyLabel.style.fontSize = 24;
+            keyLabel.style.color = new StyleColor(Color.black);
+            _deltaLabels.Add(keyLabel);
             var delLabel = new Label();
             delLabel.text = value.ToString();
             delLabel.style.color = value < 0 ? RED_GOOD : GREEN;

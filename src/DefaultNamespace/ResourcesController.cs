@@ -113,15 +113,15 @@ namespace DefaultNamespace
 
         public void UpdateResistance(float delta, bool isNaturalDecay = false)
         {
-            var negativeResistanceAmount = EffectManager.Instance
+            var change = EffectManager.Instance
                 .ComputeEffectResult(isNaturalDecay ? EffectTarget.ResistanceNaturalDecay : EffectTarget.Resistance,
                     delta);
             // The sound plays only for an increase after effects, and never for natural decay.
-            if (negativeResistanceAmount > 0 && !isNaturalDecay)
+            if (change > 0 && !isNaturalDecay)
             {
                 SfxManager.Instance.PlaySfx(SfxBankType.ResistanceIncreased);
             }
-            resistance += negativeResistanceAmount;
+            resistance += change;
             resistance = Mathf.Clamp(resistance, MinResistance, MaxResistance);
         }
 
