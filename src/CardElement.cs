@@ -123,7 +123,7 @@ public partial class CardElement : BaseVisualElement<CardInstance>
         var col = (Color)new Color32(188, 188, 188, 255);
         if (item.FundedState == CardFundedState.Unfunded)
         {
-            col = (Color)new Color32(140, 140, 140, 255);
+            col = new Color32(140, 140, 140, 255);
         }
 
         container.style.backgroundColor = new StyleColor(col);

@@ -71,10 +71,7 @@ private float _maxCount = 1;
 			_transitionDuration = value;
 			// Duration is in seconds and applies to the inner bar, so scale changes animate over
 			// this time.
-			StyleList<TimeValue> evTimes = new StyleList<TimeValue>(new List<TimeValue> { new TimeValue(TransitionDuration, TimeUnit.Second) });
-
-			//set transition time
-			_innerEl.style.transitionDuration = evTimes;
+			_innerEl.style.transitionDuration = new StyleList<TimeValue>(new List<TimeValue> { new TimeValue(TransitionDuration, TimeUnit.Second) });
 		}
 	}
 	private float _transitionDuration = 0.4f;

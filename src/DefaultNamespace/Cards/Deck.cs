@@ -53,8 +53,7 @@ namespace DefaultNamespace.Cards
         {
             UpdateHand(() =>
             {
-                var instances = cards.Select(x => new CardInstance(x)).ToList();
-                Hand.AddRange(instances);
+                Hand.AddRange(cards.Select(x => new CardInstance(x)));
             });
         }
 

@@ -96,7 +96,7 @@ namespace DefaultNamespace.Sound
         {
             while (audioSource.isPlaying && audioSource.volume > 0)
             {
-                audioSource.volume -= Time.deltaTime / 1f;
+                audioSource.volume -= Time.deltaTime;
                 yield return null;
             }
             
@@ -113,7 +113,7 @@ namespace DefaultNamespace.Sound
                 
             while (audioSource.volume < 1)
             {
-                audioSource.volume += Time.deltaTime / 1f;
+                audioSource.volume += Time.deltaTime;
                 yield return null;
             }
         }
