@@ -5,7 +5,7 @@ using DefaultNamespace.Opposition;
 using UnityEngine.UIElements;
 using Xunit;
 
-/// <summary>The rules the jobs rest on.</summary>
+/// <summary>The rules that play rests on.</summary>
 public class RuleTests : GameTest
 {
     private static EffectManager Effects => EffectManager.Instance;

@@ -9,8 +9,8 @@ using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
 
-/// <summary>One test a job, played as a player plays it.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing a player does, played as a player plays it.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
     public void ANewGameOpensOnTheDayOneBriefing()
