@@ -44,16 +44,16 @@ public partial class MorningBriefingElement : BaseVisualElement
 
         
         //generate random event
-        var eventData = events[Random.Range(0, events.Count)];
+        var randomEvent = events[Random.Range(0, events.Count)];
         // Removing the first pick keeps the second from repeating it. This needs at least two
         // eligible events in the list.
-        events.Remove(eventData);
-        randomTitle.text = eventData.Title;
-        randomDescription.text = eventData.Description;
+        events.Remove(randomEvent);
+        randomTitle.text = randomEvent.Title;
+        randomDescription.text = randomEvent.Description;
 
-        var eventData2 = events[Random.Range(0, events.Count)];
-        reactionTitle.text = eventData2.Title;
-        reactionDescription.text = eventData2.Description;
+        var reactionEvent = events[Random.Range(0, events.Count)];
+        reactionTitle.text = reactionEvent.Title;
+        reactionDescription.text = reactionEvent.Description;
 
 
         
