@@ -129,7 +129,6 @@ namespace DefaultNamespace
                         resources.UpdateInfamy(1);
                     }
                     EffectManager.Instance.EndDay();
-                    hud.fundsEl.Update();
                     if (resources.bubbleSize >= ResourcesController.MaxBubbleSize) SetState(GameState.Win);
                     else if (resources.resistance >= ResourcesController.MaxResistance) SetState(GameState.GameOver);
                     else NextState();
@@ -137,6 +136,7 @@ namespace DefaultNamespace
                 case GameState.Win:
                 case GameState.GameOver:
                     var win = state == GameState.Win;
+                    hud.fundsEl.Update();
                     SfxManager.Instance.PlaySfx(win ? SfxBankType.Win : SfxBankType.GameOver);
                     hud.overlayPaneController.GetOverlayInstance<WinLossUIController>(OverlayType.GameOver).Setup(win);
                     hud.overlayPaneController.SetActiveOverlay(OverlayType.GameOver);
